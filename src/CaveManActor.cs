@@ -173,5 +173,6 @@ public class CaveManActor : Actor
     }
     public void BlowOutTorch ()
     {
+        GameManager.instance.KillPlayer(GameManager.PlayerKillMethod.Torch);
     }
 }
