@@ -102,6 +102,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void OnLevelWasLoaded()
     {
+        // Like Awake: scene 0 has no "Menu" and no caveman to wire or spawn.
+        if (SceneManager.GetActiveScene().buildIndex == 0)
+            return;
+
         // Pause buttons are wired by child order: 1 restart, 2 resume, 3 quit.
         canvas = GameObject.Find("Menu").transform.GetChild(0).gameObject;
 
@@ -187,9 +191,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void QuitGame()
     {
-        // Passes the build index as the checkpoint argument, so the stored checkpoint equals the
-        // scene index.
-        SaveScene(SceneManager.GetActiveScene().buildIndex);
+        // Saves the checkpoint held in memory along with the current scene.
+        SaveScene(xmlManager.checkPoint);
         Application.Quit();
     }
 
