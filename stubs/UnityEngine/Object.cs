@@ -25,8 +25,10 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o) => ((o as GameObject) ?? ((Component)o).gameObject).kept = true;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Objects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        // Active objects only.
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.Objects().SelectMany(g => g.components).OfType<T>().ToArray();
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
