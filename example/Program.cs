@@ -45,6 +45,13 @@ while (!Engine.QuitRequested && (line = Console.ReadLine ()) != null)
 
 static string At (Component c) => $"({c.transform.position.x:F2},{c.transform.position.y:F2})";
 
+// The torch and its light: its range and intensity while it burns.
+static string Torch (CaveManActor caveman)
+{
+    Light light = caveman.GetComponentInChildren<Light> ();
+    return !caveman.IsTorchEquipped ? "off" : light.enabled ? $"on({light.range:F2},{light.intensity:F2})" : "out";
+}
+
 static string Screen ()
 {
     CaveManActor caveman = Object.FindObjectOfType<CaveManActor> ();
@@ -55,7 +62,7 @@ static string Screen ()
     var parts = new[]
     {
         $"t={Time.time:F2} scene={UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex}",
-        caveman ? $"caveman={At (caveman)} {(caveman.transform.localScale.x < 0 ? "left" : "right")} control={(caveman.enabled ? "on" : "off")} torch={(caveman.IsTorchEquipped ? "on" : "off")}" : "caveman=-",
+        caveman ? $"caveman={At (caveman)} {(caveman.transform.localScale.x < 0 ? "left" : "right")} control={(caveman.enabled ? "on" : "off")} torch={Torch (caveman)}" : "caveman=-",
         spirit ? $"spirit={spirit.name}{At (spirit)}" : "spirit=-",
         string.Join (" ", Object.FindObjectsOfType<Interactable> ().Select (i => i.name + At (i))),
         Camera.main ? $"camera={Camera.main.transform.position.x:F2}" : "",

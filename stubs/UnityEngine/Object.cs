@@ -76,12 +76,13 @@ namespace UnityEngine
             return component;
         }
 
-        internal bool Awake => !Engine.loading && activeInHierarchy && Engine.roots.Contains(transform.root.gameObject);
+        // Outside a scene load, Awake runs at once on the scene's active objects (not on prefabs).
+        internal bool WakesNow => !Engine.loading && activeInHierarchy && Engine.roots.Contains(transform.root.gameObject);
 
         public void SetActive(bool value)
         {
             activeSelf = value;
-            if (value && Awake)
+            if (value && WakesNow)
             {
                 Engine.Wake(this);
             }
@@ -100,7 +101,7 @@ namespace UnityEngine
                 }
             }
             Component component = Attach((Component)Activator.CreateInstance(type));
-            if (Awake)
+            if (WakesNow)
             {
                 Engine.Wake(this);
             }
