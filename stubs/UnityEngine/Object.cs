@@ -37,7 +37,7 @@ namespace UnityEngine
             Engine.roots.Add(copy);
             copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
-            if (!Engine.loading)
+            if (copy.WakesNow)
             {
                 Engine.Wake(copy);
             }
