@@ -131,19 +131,24 @@ public class CaveManActor : Actor
 
         if (objectSearch)
         {
-            // With a torch equipped, it is handed to the hit object's Torch child. Otherwise a
-            // torch is taken only if that child exists.
+            // With a torch equipped, it is handed to the hit object's Torch child if that child
+            // exists and is inactive (an empty holster). Otherwise a torch is taken only if that
+            // child exists and is active.
             if (IsTorchEquipped)
             {
-                _torch.SetActive (false);
-                objectSearch.transform.FindChild ("Torch").gameObject.SetActive (true);
-                _animator.SetBool ("HasTorch", false);
+                Transform holsterTorch = objectSearch.transform.FindChild ("Torch");
+                if (holsterTorch && !holsterTorch.gameObject.activeSelf)
+                {
+                    _torch.SetActive (false);
+                    holsterTorch.gameObject.SetActive (true);
+                    _animator.SetBool ("HasTorch", false);
+                }
             }
             else
             {
                 //Dirty check in case it hits another object that is not a holster
                 Transform torch = objectSearch.transform.FindChild ("Torch");
-                if (torch)
+                if (torch && torch.gameObject.activeSelf)
                 {
                     torch.gameObject.SetActive (false);
                     _torch.SetActive (true);

@@ -108,6 +108,23 @@ public class JobTests
         Run(5, 0, 1);
         Assert.False(Caveman.IsTorchEquipped);
         Assert.True(holsterTorch.gameObject.activeSelf);
+
+        // An empty holster gives no torch; a full one, or one without a Torch, takes none.
+        holsterTorch.gameObject.SetActive(false);
+        Run(1);
+        Run(5, 0, 1);
+        Assert.False(Caveman.IsTorchEquipped);
+        holsterTorch.gameObject.SetActive(true);
+        Run(1);
+        Run(5, 0, 1);
+        holsterTorch.gameObject.SetActive(true);
+        Run(1);
+        Run(5, 0, 1);
+        Assert.True(Caveman.IsTorchEquipped);
+        Object.Destroy(holsterTorch.gameObject);
+        Run(1);
+        Run(5, 0, 1);
+        Assert.True(Caveman.IsTorchEquipped);
     }
 
     [Fact]
