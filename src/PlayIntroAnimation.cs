@@ -76,7 +76,9 @@ public class PlayIntroAnimation : MonoBehaviour
         }
         _playerAnimator.SetBool("HasTorch", true);
         // Waits for the torch-taking animation on layer 0 to finish once before the torch appears.
-        while (_playerAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1)
+        // A frame first, as the animator still reports the previous state in the frame the bool is set.
+        yield return null;
+        while (_playerAnimator.IsInTransition(0) || _playerAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1)
         {
             yield return null;
         }
