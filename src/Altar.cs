@@ -75,7 +75,7 @@ public class Altar : MonoBehaviour {
             ChangeIndex ((int) input.y * -3);
             // Vector3.back is -z, so the selector sits 1.5 units nearer the camera and draws in
             // front of the piece.
-            _pieceSelector.transform.position = _puzzle[_selectedPieceIndex].transform.position + Vector3.back * 1.5f;
+            _pieceSelector.position = _puzzle[_selectedPieceIndex].transform.position + Vector3.back * 1.5f;
             _selectorRemainingWaitTime = _selectorWaitTime;
         }
         if (Input.GetButtonDown ("Jump"))

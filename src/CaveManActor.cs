@@ -166,7 +166,7 @@ public class CaveManActor : Actor
         }
         _animator.SetBool ("Summon", true);
 
-        spiritBond = Instantiate (spiritAnimal, transform.position, transform.rotation) as Actor;
+        spiritBond = Instantiate (spiritAnimal, transform.position, transform.rotation);
         // The spirit needs this back-reference to re-enable the caveman when it is dismissed.
         spiritBond.spiritBond = this;
         Camera.main.GetComponent<CameraController> ().target = spiritBond.transform;

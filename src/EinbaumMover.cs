@@ -15,7 +15,7 @@ public class EinbaumMover : MonoBehaviour
     void Update ()
     {
         // Casts the boat's box 3 units upward to find a rider on the carrier layers.
-        RaycastHit2D hit = Physics2D.BoxCast (transform.position, transform.GetComponent<BoxCollider2D> ().size, 0f, Vector2.up, 3f, carrier);
+        RaycastHit2D hit = Physics2D.BoxCast (transform.position, _boxCollider.size, 0f, Vector2.up, 3f, carrier);
         if (transform.position.x > 26.8f)
         {
             // Past x 26.8 the boat heads toward SpawnPoints child 2 at 3 units per second, and the

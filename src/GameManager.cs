@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
     {
         // Toggles control and menu together, so one call pauses and the next resumes.
         caveman.enabled = !caveman.enabled;
-        canvas.gameObject.SetActive(!canvas.gameObject.activeSelf);
+        canvas.SetActive(!canvas.activeSelf);
     }
     
     /// <summary>
@@ -183,7 +183,7 @@ public class GameManager : MonoBehaviour
     public void Resume()
     {
         caveman.enabled = true;
-        canvas.gameObject.SetActive(false);
+        canvas.SetActive(false);
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ public class MammothActor : Actor
         if (input.x != 0)
             transform.localScale = new Vector3(Mathf.Sign(input.x), transform.localScale.y, transform.localScale.z);
 
-        _animator.SetBool("Walking", !(input.x == 0));
+        _animator.SetBool("Walking", input.x != 0);
 
         // Holding straight down while grounded counts down the summon time; any other input resets
         // it.
