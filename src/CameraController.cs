@@ -44,8 +44,8 @@ public class CameraController : MonoBehaviour
         {
             // Shifts by the overshoot past the zone, then clamps so the view stays within
             // 0.._xBoundary.
-            float dx = Mathf.Clamp (transform.position.x + (playerPositionInCamera < leftBoundary ? leftBoundary - playerPositionInCamera : playerPositionInCamera - rightBoundary) * (playerPositionInCamera < leftBoundary ? -1 : 1), .5f * _cameraWidth, _xBoundary - .5f * _cameraWidth);
-            transform.position = new Vector3 (dx, transform.position.y, transform.position.z);
+            float newX = Mathf.Clamp (transform.position.x + (playerPositionInCamera < leftBoundary ? leftBoundary - playerPositionInCamera : playerPositionInCamera - rightBoundary) * (playerPositionInCamera < leftBoundary ? -1 : 1), .5f * _cameraWidth, _xBoundary - .5f * _cameraWidth);
+            transform.position = new Vector3 (newX, transform.position.y, transform.position.z);
 
         }
     }

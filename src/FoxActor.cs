@@ -4,7 +4,7 @@ public class FoxActor : Actor
 {
     public CaveManActor caveMan;
     bool _isSticking;
-    Coroutine _routine;
+    Coroutine _unstickRoutine;
     public float wallStickTime = .3f;
     public Vector2 WallJumpForce { get { return movementParameters.wallJumpForce; } }    
     protected override void Awake ()
@@ -34,9 +34,9 @@ public class FoxActor : Actor
             _velocity.y = 0;
             // Landing or hitting a ceiling ends any wall stick at once.
             _isSticking = false;
-            if(_routine != null)
+            if(_unstickRoutine != null)
             {
-                StopCoroutine(_routine);
+                StopCoroutine(_unstickRoutine);
             }
             // Grounded is raised only on the frame of landing, but is cleared on every airborne
             // frame.
@@ -62,7 +62,7 @@ public class FoxActor : Actor
             //Wall sticking
             if(!CollisionData.bottom && !_isSticking)
             {
-                _routine = StartCoroutine(Unstick());
+                _unstickRoutine = StartCoroutine(Unstick());
             }
         }
     }
@@ -136,9 +136,9 @@ public class FoxActor : Actor
         if(!(_controller.FireRays(Vector2.left, .03f) || _controller.FireRays(Vector2.right, .03f)))
         {
             _isSticking = false;
-            if (_routine != null)
+            if (_unstickRoutine != null)
             {
-                StopCoroutine(_routine);
+                StopCoroutine(_unstickRoutine);
             }
         }
     }

@@ -39,7 +39,7 @@ public class TorchFlicker : MonoBehaviour
 
     #region Private Fields
     private Light _light;
-    private float _sinTime;
+    private float _rangeSweep;
     private int _direction = 1;
     private bool _intensityOff;
     #endregion
@@ -61,15 +61,15 @@ public class TorchFlicker : MonoBehaviour
     private void Update()
     {
         // Speed is rerolled every frame, so the sweep rate jitters.
-        _sinTime += Time.deltaTime * Random.Range(_minSpeed, _maxSpeed) * _direction;
+        _rangeSweep += Time.deltaTime * Random.Range(_minSpeed, _maxSpeed) * _direction;
 
         // Reverses at either end; the clamp stops overshoot past 0 or 1.
-        if (_sinTime >= 1 || _sinTime <= 0)
+        if (_rangeSweep >= 1 || _rangeSweep <= 0)
         {
             _direction *= -1;
         }
-        _sinTime = Mathf.Clamp(_sinTime, 0, 1);
-        _light.range = Mathf.Lerp(_minRange, _maxRange, _sinTime);
+        _rangeSweep = Mathf.Clamp(_rangeSweep, 0, 1);
+        _light.range = Mathf.Lerp(_minRange, _maxRange, _rangeSweep);
 
         // 0 to 100 inclusive; a chance of 0 never fires, and 100 fires except on a roll of 100.
         var rand = Random.Range(0, 101);
