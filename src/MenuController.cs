@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-/// <summary>
-/// Has no behaviour in the shown code.
-/// </summary>
 public class MenuController : MonoBehaviour
 {
     // Use this for initialization
