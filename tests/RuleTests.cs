@@ -3,7 +3,7 @@ using Xunit;
 using static Game;
 using Object = UnityEngine.Object;
 
-/// <summary>The rules that the jobs rest on, related cases grouped.</summary>
+/// <summary>The rules that play rests on, related cases grouped.</summary>
 public class RuleTests
 {
     [Fact]

@@ -6,8 +6,8 @@ using Xunit;
 using static Game;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of the game, each played from the title as the start plays it.</summary>
-public class JobTests
+/// <summary>One test for each thing the player does, each played from the title as the start plays it.</summary>
+public class PlayTests
 {
     [Fact]
     public void TitleShowsTheSplashPagesThenSelectsStartWithoutProgress()
