@@ -234,8 +234,7 @@ public class GameManager : MonoBehaviour
     public IEnumerator PlayerAutoWalk(bool loadNextScene)
     {
         caveman.enabled = false;
-        var cavemanAnimator = caveman.GetComponent<Animator>();
-        cavemanAnimator.SetBool("Walking", true);
+        caveman.GetComponent<Animator>().SetBool("Walking", true);
         Vector3 target = caveman.transform.position + Vector3.right * 6;
 
         // Ends because MoveTowards lands exactly on the target instead of overshooting.
